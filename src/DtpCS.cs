@@ -83,7 +83,7 @@ namespace DtpCS
 
             foreach (var file in FilePath)//for all MLFB
             {
-                sSelectedMlfb = file.Split('\\')[5];
+                sSelectedMlfb = new FileInfo(file).Directory.Parent.Name;
                 string[] lines = File.ReadAllLines(file);
                 if (lines.Length != 0)
                 {

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +39,28 @@ namespace DtpCS.Tests
         public void Dispose()
         {
             Directory.Delete(Server, true);
+        }
+    }
+
+    /// <summary>
+    /// Acts on a modal dialog of type T once it is open; dispose it after the call that opens it
+    /// </summary>
+    internal static class Dialog
+    {
+        public static Timer When<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form != null && form.Visible)
+                {
+                    timer.Stop();
+                    act(form);
+                }
+            };
+            timer.Start();
+            return timer;
         }
     }
 }
