@@ -517,12 +517,12 @@ namespace DtpCS
                         sError = "READY_TO_CHECK not found";
                         iFun_Flag = -108;
                     }
+                }
 
-                    if (iFun_Flag == 1)
-                    {
-                        sData_Path = dtpParam.DataPath;
-                        sError = "";
-                    }
+                if (iFun_Flag == 1)
+                {
+                    sData_Path = dtpParam.DataPath;
+                    sError = "";
                 }
             }
             return iFun_Flag;
@@ -610,26 +610,26 @@ namespace DtpCS
                 for (int i = 0; i < files.Length; i++)
                 {
                     //if read only file exist, cancel to cp & overweite the read only file
-                    if (File.Exists(destination + files[i].Substring(files[i].LastIndexOf('\\'))))
+                    if (File.Exists(destination + files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar))))
                     {
                         FileInfo fileInfo = new FileInfo(files[i]);
 
                         //avoid to overwrite the READ only file
                         if (fileInfo.Attributes != (FileAttributes.ReadOnly | FileAttributes.Archive))
                         {
-                            File.Copy(files[i], destination + files[i].Substring(files[i].LastIndexOf('\\')), overwrite);
+                            File.Copy(files[i], destination + files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar)), overwrite);
                         }
                     }
                     else
                     {
-                        File.Copy(files[i], destination + files[i].Substring(files[i].LastIndexOf('\\')), overwrite);
+                        File.Copy(files[i], destination + files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar)), overwrite);
                     }
                 }
 
                 string[] dirs = Directory.GetDirectories(source);
                 for (int i = 0; i < dirs.Length; i++)
                 {
-                    _CopyDirectory(dirs[i], destination + dirs[i].Substring(dirs[i].LastIndexOf('\\')), overwrite);
+                    _CopyDirectory(dirs[i], destination + dirs[i].Substring(dirs[i].LastIndexOf(Path.DirectorySeparatorChar)), overwrite);
                 }
             }
         }

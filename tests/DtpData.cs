@@ -43,16 +43,16 @@ namespace DtpCS.Tests
     }
 
     /// <summary>
-    /// Acts on a modal dialog of type T once it is open; dispose it after the call that opens it
+    /// Acts on a modal dialog, found by its type name, once it is open; dispose it after the call that opens it
     /// </summary>
     internal static class Dialog
     {
-        public static Timer When<T>(Action<T> act) where T : Form
+        public static Timer When(string formType, Action<Form> act)
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.GetType().Name == formType);
                 if (form != null && form.Visible)
                 {
                     timer.Stop();

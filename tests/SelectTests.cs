@@ -7,7 +7,7 @@ namespace DtpCS.Tests
 {
     public class SelectTests
     {
-        private static List<string> Entries(FrmSelectMlfb form)
+        private static List<string> Entries(Form form)
         {
             return ((ListBox)form.Controls["lstBoxSelectMLFB"]).Items.Cast<string>().OrderBy(item => item).ToList();
         }
@@ -29,7 +29,7 @@ namespace DtpCS.Tests
                 string sz, mlfb, version, sError;
                 bool opened = false;
                 List<string> listed = null;
-                using (Dialog.When<FrmSelectMlfb>(form => { opened = true; form.Close(); }))
+                using (Dialog.When("FrmSelectMlfb", form => { opened = true; form.Close(); }))
                 {
                     Assert.Equal(1, dtp.DTP_mlfb_sz_select(0, "SZ1", "TEST", out sz, out mlfb, out version, out sError));
                     Assert.Equal(new[] { "SZ1", "MLFB1", "V01", "" }, new[] { sz, mlfb, version, sError });
@@ -39,7 +39,7 @@ namespace DtpCS.Tests
                 }
                 Assert.False(opened);
 
-                using (Dialog.When<FrmSelectMlfb>(form => { listed = Entries(form); ((Button)form.Controls["metroBtnCancel"]).PerformClick(); }))
+                using (Dialog.When("FrmSelectMlfb", form => { listed = Entries(form); ((Button)form.Controls["metroBtnCancel"]).PerformClick(); }))
                 {
                     Assert.Equal(180, dtp.DTP_mlfb_sz_select(1, "SZ1", "TEST", out sz, out mlfb, out version, out sError));
                 }
@@ -57,7 +57,7 @@ namespace DtpCS.Tests
                 DtpCS dtp = data.Connect();
                 string sz, mlfb, version, sError;
                 List<string> listed = null;
-                using (Dialog.When<FrmSelectMlfb>(form =>
+                using (Dialog.When("FrmSelectMlfb", form =>
                 {
                     ListBox list = (ListBox)form.Controls["lstBoxSelectMLFB"];
                     listed = Entries(form);
