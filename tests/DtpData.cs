@@ -20,12 +20,11 @@ namespace DtpCS.Tests
             Directory.CreateDirectory(Server);
         }
 
-        public string Write(string relativePath, params string[] lines)
+        public void Write(string relativePath, params string[] lines)
         {
             string path = Path.Combine(Server, relativePath);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllLines(path, lines);
-            return path;
         }
 
         public DtpCS Connect()
