@@ -138,9 +138,11 @@ namespace DtpCS
                     sSelectedMlfb = lstitems[frm.iSelectIndex].Split(new string[] { " > " }, StringSplitOptions.None)[0];
                     sSelectedVersion = lstitems[frm.iSelectIndex].Split(new string[] { " > " }, StringSplitOptions.None)[1];
                     frm.Close();
+                    frm.Dispose();
                 }
                 else
                 {
+                    frm.Dispose();
                     sError = "wrong elements in Listbox";
                     return iFun_Flag = 180;
                 }
@@ -206,6 +208,11 @@ namespace DtpCS
                 }
                 else if (iForce_to_read == 1)//read all
                 {
+                    if (!File.Exists(dtpParam.ATFFilePath))
+                    {
+                        sError = "ATF files not exist";
+                        return iFun_Flag = -112;
+                    }
                     dtpParam.dicVariables = _GetAllVariables(dtpParam.ATFFilePath);//ATF file content
                     iN_Variables = dtpParam.dicVariables.Count;
                 }
@@ -218,19 +225,19 @@ namespace DtpCS
                 else if (iCopyFlag == 1)//no need to Update SN file
                 {
                     _CopyDirectory(dtpParam.DataPath + @"\DATA", (dtpParam.DataPath + @"\DATA").Remove(0, 1).Insert(0,sLocalDriveName), false);
-                    sLocalDriveName = dtpParam.DataPath + @"\DATA".Remove(0, 1).Insert(0,sLocalDriveName);
+                    sLocalDriveName = (dtpParam.DataPath + @"\DATA").Remove(0, 1).Insert(0,sLocalDriveName);
                 }
                 else if (iCopyFlag == 2)//no need to Update SN file
                 {
                     //copy to local drive and  overwrite
                     _CopyDirectory(dtpParam.DataPath + @"\DATA", (dtpParam.DataPath + @"\DATA").Remove(0, 1).Insert(0,sLocalDriveName), true);
-                    sLocalDriveName = dtpParam.DataPath + @"\DATA".Remove(0, 1).Insert(0,sLocalDriveName);
+                    sLocalDriveName = (dtpParam.DataPath + @"\DATA").Remove(0, 1).Insert(0,sLocalDriveName);
                 }
                 else if (iCopyFlag == 3)
                 {
                     //copy to local drive and  overwrite
                     _CopyDirectory(dtpParam.DataPath + @"\DATA", (dtpParam.DataPath + @"\DATA").Remove(0, 1).Insert(0,sLocalDriveName), true);
-                    sLocalDriveName = dtpParam.DataPath + @"\DATA".Remove(0, 1).Insert(0,sLocalDriveName);
+                    sLocalDriveName = (dtpParam.DataPath + @"\DATA").Remove(0, 1).Insert(0,sLocalDriveName);
                 }
             }
 
@@ -368,6 +375,7 @@ namespace DtpCS
 
             iN_Variables = 0;
             sData_Path = "";
+            dtpParam.DataPath = string.Empty;
 
             //check if state file exist
             if (File.Exists(sStatusPath))
@@ -418,6 +426,7 @@ namespace DtpCS
                                 string[] state_contents = lines[i].Split('|');
                                 sVersion = state_contents[1];
                                 dtpParam.DataPath = MLFBPath + @"\" + sVersion + @"\ATF";
+                                break;
                             }
                         }
                     }
@@ -425,7 +434,7 @@ namespace DtpCS
                     {
                         for (int i = lines.Length - 1; i >= 0; i--)
                         {
-                            if (lines[i].Contains(sVersion))
+                            if (lines[i].Contains(sVersion) && lines[i].Split('|')[1] == sVersion)
                             {
                                 string[] state_contents = lines[i].Split('|');
                                 if (state_contents[0] == "RELEASED")
@@ -451,7 +460,8 @@ namespace DtpCS
                 }//if we want to operate Ready to Check mlfb
                 else if (iReady_to_check == 1)
                 {
-                    if (sStatusTxt.Contains("RELEASED") && sStatusTxt.Contains("READY_TO_CHECK"))
+                    if (sStatusTxt.Contains("RELEASED") && sStatusTxt.Contains("READY_TO_CHECK")
+                        && !sStatusTxt.Contains("READY_TO_CHECK|" + sVersion + "|"))//a selected READY_TO_CHECK version needs the password
                     {
                         if (sVersion == string.Empty)//if we didn't select any version
                         {
@@ -461,7 +471,7 @@ namespace DtpCS
                         }
                         for (int i = lines.Length - 1; i >= 0; i--)
                         {
-                            if (lines[i].Contains("RELEASED"))
+                            if (lines[i].Contains("RELEASED") && lines[i].Split('|')[1] == sVersion)
                             {
                                 string[] state_contents = lines[i].Split('|');
                                 sVersion = state_contents[1];
@@ -475,7 +485,7 @@ namespace DtpCS
                     {
                         for (int i = lines.Length - 1; i >= 0; i--)
                         {
-                            if (lines[i].Contains("READY_TO_CHECK"))
+                            if (lines[i].Contains("READY_TO_CHECK") && (sVersion == string.Empty || lines[i].Split('|')[1] == sVersion))
                             {
                                 string[] state_contents = lines[i].Split('|');
                                 sVersion = state_contents[1];
@@ -496,6 +506,7 @@ namespace DtpCS
                                     sError = "wrong password";
                                     iFun_Flag = -110;
                                 }
+                                frm_passwod.Dispose();
                             }
                         }
                     }
@@ -503,7 +514,7 @@ namespace DtpCS
                     {
                         for (int i = lines.Length - 1; i >= 0; i--)
                         {
-                            if (lines[i].Contains("RELEASED"))
+                            if (lines[i].Contains("RELEASED") && (sVersion == string.Empty || lines[i].Split('|')[1] == sVersion))
                             {
                                 string[] state_contents = lines[i].Split('|');
                                 sVersion = state_contents[1];
@@ -567,7 +578,7 @@ namespace DtpCS
                     bFunction_Flag = false;
                 }
             }
-            return bFunction_Flag;
+            return bFunction_Flag && fileList.Count > 0;
         }
 
         /// <summary>
@@ -612,10 +623,10 @@ namespace DtpCS
                     //if read only file exist, cancel to cp & overweite the read only file
                     if (File.Exists(destination + files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar))))
                     {
-                        FileInfo fileInfo = new FileInfo(files[i]);
+                        FileInfo fileInfo = new FileInfo(destination + files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar)));
 
-                        //avoid to overwrite the READ only file
-                        if (fileInfo.Attributes != (FileAttributes.ReadOnly | FileAttributes.Archive))
+                        //avoid to overwrite the READ only file, and any file when not to overwrite
+                        if (overwrite && (fileInfo.Attributes & FileAttributes.ReadOnly) == 0)
                         {
                             File.Copy(files[i], destination + files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar)), overwrite);
                         }

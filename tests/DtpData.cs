@@ -42,19 +42,20 @@ namespace DtpCS.Tests
     }
 
     /// <summary>
-    /// Acts on a modal dialog, found by its type name, once it is open; dispose it after the call that opens it
+    /// Acts on each modal dialog of a type, found by its type name, once it is open; dispose it after the call that opens them
     /// </summary>
     internal static class Dialog
     {
         public static Timer When(string formType, Action<Form> act)
         {
+            Form last = null;
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.GetType().Name == formType);
-                if (form != null && form.Visible)
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.GetType().Name == formType && open.Visible);
+                if (form != null && form != last)
                 {
-                    timer.Stop();
+                    last = form;
                     act(form);
                 }
             };
