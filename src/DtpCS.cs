@@ -64,7 +64,7 @@ namespace DtpCS
             sSelectedMlfb = "";
             sSelectedVersion = "";
             sError = "";
-            List<string> FilePath = new List<string>();
+            List<string> FilePaths = new List<string>();
             List<string> lstitems = new List<string>();
             List<string> lstAllItems = new List<string>();
             sSelectedSachzeichnungsnummer = sSachzeichnungsnummer;
@@ -75,13 +75,13 @@ namespace DtpCS
                 return iFun_Flag = 100;
             }
 
-            if (!_GetFiles(new DirectoryInfo(SachzeichnungsPath), sProcessStep, ref FilePath))
+            if (!_GetFiles(new DirectoryInfo(SachzeichnungsPath), sProcessStep, ref FilePaths))
             {
                 sError = "State directory is empty";
                 return iFun_Flag = 110;
             }
 
-            foreach (var file in FilePath)//for all MLFB
+            foreach (var file in FilePaths)//for all MLFB
             {
                 sSelectedMlfb = new FileInfo(file).Directory.Parent.Name;
                 string[] lines = File.ReadAllLines(file);
@@ -475,8 +475,7 @@ namespace DtpCS
                             {
                                 string[] state_contents = lines[i].Split('|');
                                 sVersion = state_contents[1];
-                                string sPassword = state_contents[2];
-                                dtpParam.Password = sPassword;
+                                dtpParam.Password = state_contents[2];
                                 dtpParam.DataPath = MLFBPath + @"\" + sVersion + @"\ATF";
                             }
                         }
@@ -489,24 +488,23 @@ namespace DtpCS
                             {
                                 string[] state_contents = lines[i].Split('|');
                                 sVersion = state_contents[1];
-                                string sPassword = state_contents[2];
-                                dtpParam.Password = sPassword;
+                                dtpParam.Password = state_contents[2];
                                 dtpParam.DataPath = MLFBPath + @"\" + sVersion + @"\ATF";
 
-                                FrmPassword frm_passwod = new FrmPassword(dtpParam.Password);
-                                frm_passwod.ShowDialog();
-                                if (frm_passwod.DialogResult == DialogResult.OK)
+                                FrmPassword frm_password = new FrmPassword(dtpParam.Password);
+                                frm_password.ShowDialog();
+                                if (frm_password.DialogResult == DialogResult.OK)
                                 {
-                                    frm_passwod.Close();
+                                    frm_password.Close();
                                 }
                                 else
                                 {
-                                    frm_passwod.Close();
+                                    frm_password.Close();
                                     sData_Path = "ERROR: Wrong Path or filename";
                                     sError = "wrong password";
                                     iFun_Flag = -110;
                                 }
-                                frm_passwod.Dispose();
+                                frm_password.Dispose();
                             }
                         }
                     }
@@ -554,7 +552,7 @@ namespace DtpCS
                 {
                     foreach (FileInfo fileinfo in directory.GetFiles(pattern))
                     {
-                        fileList.Add(fileinfo.FullName.ToString());
+                        fileList.Add(fileinfo.FullName);
                     }
                     bFunction_Flag = true;
                 }
@@ -593,7 +591,7 @@ namespace DtpCS
             {
                 foreach (FileInfo fileinfo in directory.GetFiles("*.ATF*"))
                 {
-                    filename = fileinfo.FullName.ToString();
+                    filename = fileinfo.FullName;
                 }
             }
             catch(Exception e)
@@ -660,8 +658,7 @@ namespace DtpCS
                 {
                     if (line.Trim() != string.Empty && !line.StartsWith("/* ") && !line.StartsWith("\t") && !(line.Substring(0, 1) == "/"))
                     {
-                        String[] keyValue;
-                        keyValue = line.Replace("\t", "").Split(':', '/', '*').ToArray();
+                        string[] keyValue = line.Replace("\t", "").Split(':', '/', '*');
                         //获取字段,""都可以填空格
                         dicVariables.Add(keyValue[0].Trim(), keyValue[1].Replace("\"", "").Trim());
                     }

@@ -43,8 +43,7 @@ namespace DtpCS
                 string compare = metroTxtPassWord.Text.Trim();
                 if (compare != this.password)
                 {
-                    DialogResult dialogResult = DialogResult.None;
-                    dialogResult = MetroMessageBox.Show(this, "Wrong password, please enter the correct password!", "Error", 
+                    DialogResult dialogResult = MetroMessageBox.Show(this, "Wrong password, please enter the correct password!", "Error", 
                                                  MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
                     if (dialogResult == DialogResult.OK)
                     {
